@@ -2,6 +2,7 @@ using System;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using ChartboostSDK;
+using UnityEngine.Advertisements;
 
 /// <summary>
 /// Persistent ad controller. One shared instance survives scene loads and runs a timed interstitial
@@ -63,6 +64,13 @@ public class PluginManager : MonoBehaviour {
 
 	public void RequestBanner()
 	{
+		string adUnitId="YOUR_BANNER_AD_UNIT_ID";
+		// Create a banner at the bottom of the screen.
+		bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
+
+		AdRequest request = new AdRequest.Builder().Build();
+		// Load the banner with the request.
+		bannerView.LoadAd(request);
 	}
 
 
@@ -138,6 +146,7 @@ public class PluginManager : MonoBehaviour {
 
 	public void ShowUnityads()
 	{
+		Advertisement.Show();
 	}
 
 	/// <summary>
