@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace ChartboostSDK {
 	public enum CBLocation { Default, GameScreen, HomeScreen }
 
-	public enum CBImpressionError { Internal, NoAdFound }
+	public enum CBImpressionError { Internal }
 
 #pragma warning disable 67 // the events that nothing here raises
 	public static class Chartboost {

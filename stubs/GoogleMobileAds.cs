@@ -13,7 +13,7 @@ namespace GoogleMobileAds.Api {
 
 	public enum AdSize { Banner }
 
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Bottom }
 
 	public class InterstitialAd {
 		string adUnitId;
