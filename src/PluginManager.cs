@@ -31,6 +31,7 @@ public class PluginManager : MonoBehaviour {
 		else 
 		{
 			Destroy(this.gameObject);
+			return;
 		}		
 		RequestBanner ();
 
@@ -103,6 +104,7 @@ public class PluginManager : MonoBehaviour {
 			if(interstitial.IsLoaded())
 			{
 				interstitial.Show();
+				RequestInterstitial ();
 			}
 				else
 				{
@@ -112,8 +114,8 @@ public class PluginManager : MonoBehaviour {
 						Chartboost.showInterstitial(CBLocation.Default);
 					}
 				}
-			
-			if(adCount==2)
+		}
+		else if(adCount==2)
 			{
 				adCount=1;
 				if (Chartboost.hasInterstitial(CBLocation.Default))
@@ -128,7 +130,6 @@ public class PluginManager : MonoBehaviour {
 						interstitial.Show();
 				}
 			}
-		}
 		// Re-arming here keeps the cycle going every 180 seconds, e.g. calls at 15 s, 195 s and
 		// 375 s after start.
 		Invoke("showInterstitial",180.0f);

@@ -135,6 +135,7 @@ public class GameTests {
 		Picker ();
 		Assert.Same (first, PluginManager.instance);
 		Assert.Single (Engine.objects.SelectMany (o => o.components).OfType<PluginManager> ());
+		Assert.Equal (1, Logged ("Banner shown: YOUR_BANNER_AD_UNIT_ID"));
 		int cached = Logged ("didCacheInterstitial: Default");
 		Chartboost.cacheInterstitial (CBLocation.Default);
 		Assert.Equal (cached + 1, Logged ("didCacheInterstitial: Default"));
@@ -147,11 +148,15 @@ public class GameTests {
 		Assert.Equal (0, Logged ("didDisplayInterstitial: Default"));
 		Engine.Run (0.1f);
 		Assert.Equal (1, Logged ("Interstitial shown: YOUR_INTERSTITIAL_AD_UNIT_ID"));
-		Assert.Equal (1, Logged ("didDisplayInterstitial: Default"));
+		Assert.Equal (0, Logged ("didDisplayInterstitial: Default"));
 		Engine.Run (179.9f);
-		Assert.Equal (0, Logged ("Add not shown"));
+		Assert.Equal (0, Logged ("didDisplayInterstitial: Default"));
 		Engine.Run (0.1f);
-		Assert.Equal (1, Logged ("Add not shown"));
+		Assert.Equal (1, Logged ("didDisplayInterstitial: Default"));
+		Assert.Equal (1, Logged ("Interstitial shown: YOUR_INTERSTITIAL_AD_UNIT_ID"));
+		Engine.Run (180);
+		Assert.Equal (2, Logged ("Interstitial shown: YOUR_INTERSTITIAL_AD_UNIT_ID"));
+		Assert.Equal (0, Logged ("Add not shown"));
 	}
 
 	[Fact]
