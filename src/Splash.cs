@@ -7,15 +7,14 @@ public class Splash : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The delay equals barmax, so the bar reaches full (60 ticks of 0.05 s) as MainMenu loads.
-		Invoke ("waitt",3.0f);
+		Invoke ("waitt",barmax);
 		InvokeRepeating ("distancetimes", 0, 0.05f);
 	}
 	
 	void distancetimes()
 	{
 		bartime = bartime + 0.05f;
-		float distimes = bartime / barmax;
-		distime (distimes);
+		distime (bartime / barmax);
 	}
 	
 	void distime(float distimes)
